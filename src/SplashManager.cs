@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class SplashManager : MonoBehaviour
+{
+    private Animator _anim;
+    private CanvasGroup _b;
+    private bool _state;
+
+    private void Awake()
+    {
+        _anim = GetComponent<Animator>();
+        _b = GetComponent<CanvasGroup>();
+    }
+
+    /// <summary>
+    /// Runs once; later calls do nothing.
+    /// </summary>
+    public void SplashFadeOut()
+    {
+        if (!_state)
+        {
+            // Stops the fading splash from taking clicks meant for the UI below it.
+            _b.interactable = false;
+            _b.blocksRaycasts = false;
+            _anim.SetTrigger("FadeOut");
+            _state = true;
+        }
+
+    }
+}
