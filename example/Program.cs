@@ -1,4 +1,4 @@
-// Plays the Unity engine's part: builds the game's scene in code, plays its frames and presses its buttons.
+// Plays the Unity engine's part: builds the scene, plays frames and presses buttons.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -18,7 +18,6 @@ public static class Program
         return o.AddComponent<T>();
     }
 
-    /// <summary>Builds the scene with one HiddenObject a clue; returns the game and the title splash.</summary>
     public static (ObjectMinDst game, SplashManager title) Scene(params (string name, Vector3 at)[] clues)
     {
         var g = Make<ObjectMinDst>("Game");

@@ -1,5 +1,4 @@
-// A plain stand-in for the Unity engine, not the engine: only the members that src/ and example/ call,
-// and a frame loop that runs the scripts' Awake, Start, Update and Invoke calls as Unity does.
+// A plain stand-in for the Unity engine: only the members that src/ and example/ call, and its frame loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,10 +68,8 @@ namespace UnityEngine
             Time.time += seconds;
             foreach (var b in _all.Where(b => !b._started).ToList()) { b._started = true; b.Call("Start"); }
             foreach (var b in _all.ToList()) b.Call("Update");
-            for (var d = Due(); d.by != null; d = Due()) { _due.Remove(d); d.by.Call(d.method); }
+            while (_due.Where(d => d.at <= Time.time).OrderBy(d => d.at).FirstOrDefault() is { by: not null } d) { _due.Remove(d); d.by.Call(d.method); }
         }
-
-        static (float at, MonoBehaviour by, string method) Due() => _due.Where(d => d.at <= Time.time).OrderBy(d => d.at).FirstOrDefault();
     }
 
     public struct Vector3
