@@ -57,12 +57,12 @@ public static class Program
         Application.quitting += () => quit = true;
         for (string line; !quit && (line = Console.ReadLine()) != null;)
         {
-            var p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (line == "replay") g.Replay();
             else if (line == "quit") g.QuitApp();
             else if (line == "click") title.SplashFadeOut();
             else
             {
+                var p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 g.mainCam.transform.position = new Vector3(F(p[0]), F(p[1]), F(p[2]));
                 Play(F(p[3]));
             }
