@@ -76,9 +76,8 @@ public class ObjectMinDst : MonoBehaviour
 			if (minDst < validationMin){
 				// Fill ramps from 0 at validationMin to 1 at validationDst; with 400 and 100, a
 				// distance of 250 gives 0.5.
-				float diff = validationMin-validationDst;
 				
-				progress = 1-(Mathf.Max(minDst-validationDst, 0)/diff);
+				progress = 1-(Mathf.Max(minDst-validationDst, 0)/(validationMin-validationDst));
 				
 			}
 			

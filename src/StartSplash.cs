@@ -7,8 +7,7 @@ public class StartSplash : MonoBehaviour
     private Animator _anim;
     private CanvasGroup _b;
 
-    private AudioSource
-        _music;
+    private AudioSource _music;
 
     private void Awake()
     {
