@@ -3,13 +3,13 @@ using UnityEngine;
 public class SplashManager : MonoBehaviour
 {
     private Animator _anim;
-    private CanvasGroup _b;
+    private CanvasGroup _canvasGroup;
     private bool _state;
 
     private void Awake()
     {
         _anim = GetComponent<Animator>();
-        _b = GetComponent<CanvasGroup>();
+        _canvasGroup = GetComponent<CanvasGroup>();
     }
 
     /// <summary>
@@ -20,8 +20,8 @@ public class SplashManager : MonoBehaviour
         if (!_state)
         {
             // Stops the fading splash from taking clicks meant for the UI below it.
-            _b.interactable = false;
-            _b.blocksRaycasts = false;
+            _canvasGroup.interactable = false;
+            _canvasGroup.blocksRaycasts = false;
             _anim.SetTrigger("FadeOut");
             _state = true;
         }

@@ -5,14 +5,14 @@ public class StartSplash : MonoBehaviour
     public ObjectMinDst Controller;
     public float Delay = 3.0f;
     private Animator _anim;
-    private CanvasGroup _b;
+    private CanvasGroup _canvasGroup;
 
     private AudioSource _music;
 
     private void Awake()
     {
         _anim = GetComponent<Animator>();
-        _b = GetComponent<CanvasGroup>();
+        _canvasGroup = GetComponent<CanvasGroup>();
         _music = GetComponent<AudioSource>();
     }
 
@@ -26,8 +26,8 @@ public class StartSplash : MonoBehaviour
     /// </summary>
     private void Go()
     {
-        _b.interactable = false;
-        _b.blocksRaycasts = false;
+        _canvasGroup.interactable = false;
+        _canvasGroup.blocksRaycasts = false;
         _anim.SetTrigger("FadeOut");
         if (_music != null)
         {
