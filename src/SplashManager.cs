@@ -4,7 +4,7 @@ public class SplashManager : MonoBehaviour
 {
     private Animator _anim;
     private CanvasGroup _canvasGroup;
-    private bool _state;
+    private bool _fadedOut;
 
     private void Awake()
     {
@@ -17,13 +17,13 @@ public class SplashManager : MonoBehaviour
     /// </summary>
     public void SplashFadeOut()
     {
-        if (!_state)
+        if (!_fadedOut)
         {
             // Stops the fading splash from taking clicks meant for the UI below it.
             _canvasGroup.interactable = false;
             _canvasGroup.blocksRaycasts = false;
             _anim.SetTrigger("FadeOut");
-            _state = true;
+            _fadedOut = true;
         }
 
     }
