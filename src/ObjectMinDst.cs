@@ -44,7 +44,7 @@ public class ObjectMinDst : MonoBehaviour
     {
 		if (enableSearch){
         Vector3 Pos = mainCam.transform.position + mainCam.transform.forward * DstFromCenter;
-        HiddenObject index = null;
+        HiddenObject nearest = null;
         minDst = float.MaxValue;
         // Recounted every frame, so it also counts the target about to be marked found in this
         // frame.
@@ -58,7 +58,7 @@ public class ObjectMinDst : MonoBehaviour
                 if (minDst > dst)
                 {
                     minDst = dst;
-                    index = targets[i];
+                    nearest = targets[i];
                 }
             }
         }
@@ -84,12 +84,12 @@ public class ObjectMinDst : MonoBehaviour
 			Crosshair.fillAmount = Mathf.SmoothDamp(Crosshair.fillAmount, progress, ref velocity, 0.2f);
 			
 			// The hold timer resets whenever the nearest target changes or leaves validationDst.
-			if (index == LastNearest && minDst < validationDst){
+			if (nearest == LastNearest && minDst < validationDst){
 				LastTime += Time.deltaTime;
 				CrosshairAnim.SetTrigger("High");
 				Crosshair.fillAmount = 1;
 				if (LastTime >= validationTime){
-					index.Found = true;
+					nearest.Found = true;
 					// remainingObj still includes this clue, so 3 remaining shows "2" left.
 					if(remainingObj > 1){
 						if(remainingObj > 2){
@@ -103,7 +103,7 @@ public class ObjectMinDst : MonoBehaviour
 						dText.text = string.Empty;
 						dText2.text = ("Tous les indices ont été découverts");
 					}
-					dImage.sprite = index.Img;
+					dImage.sprite = nearest.Img;
 					
 					Crosshair.fillAmount = 0;
 					// Search stays off until DoFadeOut or a StartSplash turns it back on.
@@ -122,7 +122,7 @@ public class ObjectMinDst : MonoBehaviour
 				}
 			}else{
 				LastTime = 0;
-				LastNearest = index;
+				LastNearest = nearest;
 				CrosshairAnim.SetTrigger("Low");
 			}
 			
