@@ -76,7 +76,6 @@ public class ObjectMinDst : MonoBehaviour
 			if (minDst < validationMin){
 				// Fill ramps from 0 at validationMin to 1 at validationDst; with 400 and 100, a
 				// distance of 250 gives 0.5.
-				
 				progress = 1-(Mathf.Max(minDst-validationDst, 0)/(validationMin-validationDst));
 				
 			}
